@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Dynamic;
+using InteropExamples;
+
+// Does the COM client's part: calls each component as a FoxPro program would.
+class Program
+{
+    static dynamic FoxPerson(string first, string last)
+    {
+        dynamic person = new ExpandoObject();
+        person.FirstName = first;
+        person.LastName = last;
+        person.Entered = DateTime.Now;
+        return person;
+    }
+
+    static void Main(string[] args)
+    {
+        var examples = new Examples();
+        Console.WriteLine(examples.HelloWorld("Rick"));
+        Console.WriteLine(examples.Add(10.5M, 20M));
+        Person person = examples.GetPerson();
+        Console.WriteLine(person.FirstName + " " + person.LastName + ", " + person.Address.City);
+        Person[] persons = examples.GetPersons();
+        Console.WriteLine(persons.Length + " persons; AcceptPersons: " + examples.AcceptPersons(persons));
+
+        DataSet entries = examples.GetWebLogEntries();
+        foreach (DataRow row in entries.Tables["TWebLog"].Rows)
+            Console.WriteLine(row["entered"] + " " + row["title"]);
+
+        var ds = new DataSet();
+        DataTable table = ds.Tables.Add("Persons");
+        table.Columns.Add("FirstName");
+        table.Columns.Add("LastName");
+        table.Columns.Add("Entered", typeof(DateTime));
+        table.Rows.Add("John", "Doe", DateTime.Now);
+        Console.Write(examples.AcceptDatSet(ds));
+
+        var list = new List<object> { FoxPerson("John", "Doe"), FoxPerson("Frank", "Fonzie") };
+        Console.Write(examples.AcceptPersonCollection(list));
+        Console.WriteLine(examples.PassPerson(list[0]));
+        dynamic collection = new ExpandoObject();
+        collection.Count = list.Count;
+        collection.Item = (Func<int, object>) (index => list[index - 1]);
+        Console.Write(examples.PassFoxProCollection(collection));
+        Console.WriteLine(examples.GetGuid());
+    }
+}
