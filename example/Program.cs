@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Dynamic;
+using System.IO;
+using System.Threading;
 using InteropExamples;
+using Westwind;
 
 // Does the COM client's part: calls each component as a FoxPro program would.
 class Program
@@ -46,5 +49,22 @@ class Program
         collection.Item = (Func<int, object>) (index => list[index - 1]);
         Console.Write(examples.PassFoxProCollection(collection));
         Console.WriteLine(examples.GetGuid());
+
+        var runner = new ThreadRunner();
+        File.WriteAllText("hello.prg", "? \"Hello from a thread\"");
+        int prgThread = runner.RunPrgOnThread("hello.prg", "prg data");
+        int codeThread = runner.RunThreadFromString("? \"Hello from a string\"", "string data", null, null);
+        runner.ActiveThreads[prgThread].Join();
+        runner.ActiveThreads[codeThread].Join();
+        runner.CleanupThreads();
+        Console.WriteLine("Active threads: " + runner.ActiveThreads.Count + ", ErrorMessage: " + runner.ErrorMessage);
+
+        var smtp = new wwSmtp { MailServer = args.Length > 0 ? args[0] : "localhost:2525", SenderEmail = "rick@example.com",
+            Recipient = "fox@example.com", Subject = "Hello", Message = "Sent from FoxPro" };
+        var sent = new ManualResetEvent(false);
+        smtp.SendComplete += s => { Console.WriteLine("SendComplete"); sent.Set(); };
+        smtp.SendError += s => { Console.WriteLine("SendError: " + s.ErrorMessage); sent.Set(); };
+        smtp.SendMailAsync();
+        sent.WaitOne();
     }
 }
