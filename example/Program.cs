@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Dynamic;
 using System.IO;
+using System.ServiceModel;
 using System.Threading;
 using InteropExamples;
+using InteropExamples.WebStoreWcf;
 using Westwind;
 
 // Does the COM client's part: calls each component as a FoxPro program would.
@@ -22,7 +24,7 @@ class Program
     static void Main(string[] args)
     {
         var examples = new Examples();
-        Console.WriteLine(examples.HelloWorld("Rick"));
+        Console.WriteLine(examples.HelloWorld("Fox"));
         Console.WriteLine(examples.Add(10.5M, 20M));
         Person person = examples.GetPerson();
         Console.WriteLine(person.FirstName + " " + person.LastName + ", " + person.Address.City);
@@ -59,12 +61,19 @@ class Program
         runner.CleanupThreads();
         Console.WriteLine("Active threads: " + runner.ActiveThreads.Count + ", ErrorMessage: " + runner.ErrorMessage);
 
-        var smtp = new wwSmtp { MailServer = args.Length > 0 ? args[0] : "localhost:2525", SenderEmail = "rick@example.com",
+        var smtp = new wwSmtp { MailServer = args.Length > 0 ? args[0] : "localhost:2525", SenderEmail = "sender@example.com",
             Recipient = "fox@example.com", Subject = "Hello", Message = "Sent from FoxPro" };
         var sent = new ManualResetEvent(false);
         smtp.SendComplete += s => { Console.WriteLine("SendComplete"); sent.Set(); };
         smtp.SendError += s => { Console.WriteLine("SendError: " + s.ErrorMessage); sent.Set(); };
         smtp.SendMailAsync();
         sent.WaitOne();
+
+        var store = new WebStoreServiceSoapClient(new BasicHttpBinding(), new EndpointAddress(args.Length > 1 ? args[1] : "http://localhost:8733/webstore"));
+        Console.WriteLine(store.UploadInventoryItem(new wws_itemsRow { Sku = "PEN", Description = "Fountain pen", Category = "Office" }));
+        Console.WriteLine(store.UploadInventoryItems(new[] { new wws_itemsRow { Sku = "INK", Description = "Blue ink", Category = "Office" } }));
+        Console.WriteLine(store.DownloadInventoryItem("PEN").Description + ", " + store.GetDescription("INK"));
+        Console.WriteLine(store.DownloadInventoryItems("Office").Length + " items, " + store.DownloadInventoryItemsDataSet("Office").Tables[0].Rows.Count + " rows");
+        Console.WriteLine(store.UploadInvoice(ds, null, null));
     }
 }

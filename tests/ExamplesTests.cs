@@ -23,7 +23,7 @@ public class ExamplesTests
     [Fact]
     public void SimpleValues()
     {
-        Assert.Equal("It's a helluva World, Rick", examples.HelloWorld("Rick"));
+        Assert.Equal("It's a helluva World, Fox", examples.HelloWorld("Fox"));
         Assert.Equal(30.5M, examples.Add(10.5M, 20M));
         Assert.NotEqual(examples.GetGuid(), examples.GetGuid());
     }

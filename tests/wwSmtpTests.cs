@@ -12,7 +12,7 @@ public class wwSmtpTests
 
     wwSmtp NewSmtp(int port)
     {
-        var smtp = new wwSmtp { MailServer = "127.0.0.1:" + port, SenderEmail = "rick@example.com",
+        var smtp = new wwSmtp { MailServer = "127.0.0.1:" + port, SenderEmail = "sender@example.com",
             Recipient = "fox@example.com", Subject = "Greetings", Message = "Hello from FoxPro" };
         smtp.SendComplete += s => { fired = "SendComplete"; done.Set(); };
         smtp.SendError += s => { fired = "SendError"; done.Set(); };
