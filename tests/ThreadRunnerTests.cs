@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Westwind;
 using Xunit;
 
@@ -11,6 +12,12 @@ public class RecordingServer
     {
         Received = data + " " + prgFile;
         return true;
+    }
+
+    public bool Wait(object data, string prgFile)
+    {
+        Thread.Sleep(500);
+        return Record(data, prgFile);
     }
 }
 
@@ -46,8 +53,20 @@ public class ThreadRunnerTests
     }
 
     [Fact]
+    public void CleanupThreadsKeepsWaitingThreads()
+    {
+        int id = runner.RunPrgOnThread("waited.prg", "data", "RecordingServer", "Wait");
+        Thread.Sleep(200);
+        runner.CleanupThreads();
+        runner.ActiveThreads[id].Join();
+        Assert.Equal("data waited.prg", RecordingServer.Received);
+    }
+
+    [Fact]
     public void ErrorMessageTellsWhyARunFailed()
     {
+        runner.ActiveThreads[runner.RunPrgOnThread("some.prg", null, "System.String", null)].Join();
+        Assert.NotNull(runner.ErrorMessage);
         runner.ActiveThreads[runner.RunPrgOnThread("missing.prg", null)].Join();
         Assert.Equal("File not found: missing.prg", runner.ErrorMessage);
         runner.ActiveThreads[runner.RunThreadFromString("? 1", null, null, "NoSuchMethod")].Join();

@@ -131,8 +131,7 @@ namespace Westwind
 
         /// <summary>
         /// Checks for threads marked as finished and removes
-        /// them from the Active threads list. Aborts threads
-        /// if they haven't already terminated.
+        /// them from the Active threads list.
         /// 
         /// Should be called periodically.
         /// </summary>
@@ -144,12 +143,9 @@ namespace Westwind
                 Thread thread = item.Value;
                 if (thread != null)
                 {
-                    // ThreadState is a flags enum compared for exact equality, so only a plain
-                    // Unstarted or Running value keeps a thread. Any other value, such as
-                    // WaitSleepJoin or a combined flag, counts as finished, and the thread is
-                    // aborted and removed.
-                    if (thread.ThreadState != System.Threading.ThreadState.Unstarted &&
-                        thread.ThreadState != System.Threading.ThreadState.Running)
+                    // ThreadState is a flags enum, so a thread counts as finished once its
+                    // Stopped flag is set. A thread that waits, sleeps or blocks is still at work.
+                    if ((thread.ThreadState & System.Threading.ThreadState.Stopped) != 0)
                     {
                         try
                         {
@@ -186,11 +182,13 @@ namespace Westwind
         {
             ThreadParam par = data as ThreadParam;
 
-            object server = ReflectionUtils.CreateComInstance(par.ProgId);
+            object server = null;
 
             bool result = false;
             try
             {
+                server = ReflectionUtils.CreateComInstance(par.ProgId);
+
                 // An empty PrgFile calls the server method with Data alone. Otherwise PrgFile is
                 // passed as a second argument.
                 if (string.IsNullOrEmpty(par.PrgFile))
@@ -207,7 +205,8 @@ namespace Westwind
                 par.Result = false;
 
                 // cleanup COM object - all other objects via GC
-                Marshal.ReleaseComObject(server);
+                if (server != null)
+                    Marshal.ReleaseComObject(server);
                 
                 return;
             }
